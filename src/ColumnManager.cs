@@ -52,13 +52,13 @@ public class ColumnManager : MonoBehaviour
 
         gameObject.GetComponent<AudioSource>().Play();
 
-        // Free spins skip the bet deduction; the flag is cleared later by LineItem only when no
-        // line has three bonus symbols.
+        // A free spin skips the bet deduction and uses up the flag; LineItem sets it again when this
+        // spin brings three bonus symbols on a line.
         if (!GameInfo.FreeSpin)
         {
-            GameInfo.FreeSpin = false;
             GameInfo.Coins -= GameInfo.BetNumber;
         }
+        GameInfo.FreeSpin = false;
 
 
         GameObject.Find("WinText").GetComponent<Text>().text = "0";
@@ -81,9 +81,9 @@ public class ColumnManager : MonoBehaviour
         {
             Columns[i].GetComponent<ColumnScript>().Invoke("ColumnStop", i * 0.2f);
         }
-        // Waits for the staggered stops and their one-second easing before reading symbol
-        // positions.
-        Invoke("GetWinnings", 1f);
+        // Waits for the staggered stops and the last column's one-second easing, plus one stagger,
+        // before reading symbol positions.
+        Invoke("GetWinnings", Columns.Length * 0.2f + 1f);
     }
 
     public void GetWinnings()

@@ -62,8 +62,8 @@ public class GameInfo : MonoBehaviour
         SessionID = PlayerPrefs.GetString("SessionID", SessionID);        
         FirstTimePlayer = PlayerPrefs.GetInt("FirstTimePlayer", FirstTimePlayer);
         Coins = PlayerPrefs.GetInt("Coins", Coins);
-        IsDepositMade = PlayerPrefs.GetInt("DepositMade", IsDepositMade);
-        IsRegistrationComplete = PlayerPrefs.GetInt("RegistrationComplete", IsRegistrationComplete);;
+        IsDepositMade = PlayerPrefs.GetInt("IsDepositMade", IsDepositMade);
+        IsRegistrationComplete = PlayerPrefs.GetInt("IsRegistrationComplete", IsRegistrationComplete);;
 
         Level = PlayerPrefs.GetFloat("Level", Level);
         Experience = PlayerPrefs.GetFloat("Experience", Experience);

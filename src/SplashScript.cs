@@ -12,7 +12,7 @@ public class SplashScript : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		
+		GameInfo.LoadData();
 	}
 	
 	void Update ()
