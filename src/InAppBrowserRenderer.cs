@@ -23,10 +23,10 @@ public class InAppBrowserRenderer : MonoBehaviour
         bridge.onBrowserFinishedLoading.AddListener(AFEventManager.OnPageFinishedLoad);
         bridge.onBrowserFinishedLoadingWithError.AddListener(finishError);
 
-        // With no link there is nothing to open, so control returns to Login.
+        // With no link there is nothing to open, so control returns to the login scene.
         if (GameInfo.TargetLink == string.Empty)
         {
-            SceneManager.LoadScene("Login");
+            SceneManager.LoadScene(GameInfo.LoginScene);
             return;
         }
         InAppBrowser.OpenURL(GameInfo.TargetLink, _options);
@@ -39,7 +39,7 @@ public class InAppBrowserRenderer : MonoBehaviour
 
     public void RefreshPage()
     {
-        InAppBrowser.OpenURL(_options.pageTitle);
+        InAppBrowser.OpenURL(GameInfo.TargetLink, _options);
     }
 
     /// <summary>

@@ -67,12 +67,12 @@ public class WebViewManager : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(GameInfo.SessionID))
         {
-            UniWebView.SetCookie(baseUrl, GameInfo.SessionID, false);
+            UniWebView.SetCookie(baseUrl, "PHPSESSID=" + GameInfo.SessionID, false);
         }
         else
         {
             SaveWebViewSettings();
-            UniWebView.SetCookie(baseUrl, GameInfo.SessionID, false);
+            UniWebView.SetCookie(baseUrl, "PHPSESSID=" + GameInfo.SessionID, false);
         }
     }
 
