@@ -3,6 +3,7 @@
 // The cookie store is the app's one, kept by host.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public enum UniWebViewTransitionEdge { None }
@@ -28,6 +29,8 @@ public class UniWebView : MonoBehaviour
 
     void Loaded()
     {
+        Debug.Log("web view " + (IsWebUrl(url) ? "loaded " : "failed to load ") + url + " with cookies: "
+            + string.Join("; ", Jar(url).Select(c => c.Key + "=" + c.Value)));
         if (IsWebUrl(url)) OnPageFinished?.Invoke(this, 200, url);
         else OnPageErrorReceived?.Invoke(this, -1, "cannot load " + url);
     }

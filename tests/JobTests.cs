@@ -202,9 +202,8 @@ public class JobTests : IDisposable
         Scenes.Launch();
         Assert.Null(Scenes.Touch("web https://example.com/lobby"));
         Assert.Equal("WebView", Engine.LoadedScene);
-        Assert.Equal("abc", UniWebView.GetCookie("https://example.com/", "PHPSESSID", false));
-        Assert.Contains("af_webview_load" + Environment.NewLine + "web view shows https://example.com/lobby in 1920x1080"
-            + Environment.NewLine + "AppsFlyer event af_target_link_opened", output.ToString());
+        Assert.Contains(string.Join(Environment.NewLine, "AppsFlyer event af_webview_load", "web view shows https://example.com/lobby in 1920x1080",
+            "web view loaded https://example.com/lobby with cookies: PHPSESSID=abc", "AppsFlyer event af_target_link_opened"), output.ToString());
         UniWebView.SetCookie("https://example.com/", "PHPSESSID=xyz", false);
         Assert.DoesNotContain("af_webview_crash", output.ToString());
         Scenes.Touch("web not-a-link");
