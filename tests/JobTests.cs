@@ -7,13 +7,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs of shared/jobs.md, through the scenes that the start builds; the game's state is static.</summary>
-public class JobTests : IDisposable
+/// <summary>Each test starts as a new run of the program, with its own saved file: the game's state is static.</summary>
+public abstract class GameState : IDisposable
 {
-    readonly StringWriter output = new StringWriter();
+    protected readonly StringWriter output = new StringWriter();
     readonly string prefs = Path.GetTempFileName();
 
-    public JobTests()
+    protected GameState()
     {
         NewRun();
         Environment.SetEnvironmentVariable("DEVICE_OS", null);
@@ -24,7 +24,7 @@ public class JobTests : IDisposable
     public void Dispose() => File.Delete(prefs);
 
     /// <summary>The static state as a new run of the program has it, reading the saved file.</summary>
-    void NewRun()
+    protected void NewRun()
     {
         (GameInfo.Coins, GameInfo.Level, GameInfo.Experience, GameInfo.BetAmount, GameInfo.BetLines) = (50000, 1, 0, 0, 25);
         (GameInfo.IsDepositMade, GameInfo.IsRegistrationComplete, GameInfo.IsTargetLinkOpened, GameInfo.SessionID) = (0, 0, 0, null);
@@ -33,7 +33,11 @@ public class JobTests : IDisposable
         AudioListener.pause = false;
         PlayerPrefs.FilePath = prefs;
     }
+}
 
+/// <summary>The jobs of shared/jobs.md, through the scenes that the start builds.</summary>
+public class JobTests : GameState
+{
     static string Text(string name) => Scenes.Find<Text>(name).text;
 
     static void Play()
@@ -92,11 +96,10 @@ public class JobTests : IDisposable
                 grid[r, c] = columns.Columns[c].GetComponent<ColumnScript>().SlotCollection[r].GetComponent<SlotItem>().Value;
         var lines = columns.Lines.Select(l => l.GetComponent<LineItem>()).ToList();
         Assert.Equal(grid, lines[0].Values);
-        var wins = lines.SelectMany(l => l.Check().Select(w => "Line " + l.LineNumber + " Pays " + w.Value)).ToList();
-        var won = lines.Sum(l => l.Check().Values.Sum());
-        Assert.Equal(coins - 25 + won, GameInfo.Coins);
-        Assert.Equal(won.ToString(), Text("WinText"));
-        Assert.All(wins, w => Assert.Contains(w, output.ToString()));
+        var wins = lines.SelectMany(l => l.Check().Select(w => (l.LineNumber, w.Value))).ToList();
+        Assert.Equal(coins - 25 + wins.Sum(w => w.Value), GameInfo.Coins);
+        Assert.Equal(wins.Sum(w => w.Value).ToString(), Text("WinText"));
+        Assert.All(wins, w => Assert.Contains("Line " + w.LineNumber + " Pays " + w.Value, output.ToString()));
     }
 
     /// <summary>Touches spin and, once the reels rest, puts symbol(row, column) on the grid before it is read.</summary>

@@ -1,16 +1,14 @@
 using System;
-using UnityEngine;
 using Xunit;
 
 /// <summary>The rules that the jobs rest on.</summary>
-public class RuleTests
+public class RuleTests : GameState
 {
     [Fact]
     public void LineCountsThreeOrMoreOfASymbolAndTheBonusWithIntegerDivision()
     {
         Scenes.Launch();
         Scenes.Touch("level 1");
-        GameInfo.FreeSpin = false;
         var line = Scenes.Find<LineItem>("Line2");
         int Pays(int[] top, int bet)
         {
@@ -46,9 +44,7 @@ public class RuleTests
     public void ApiLevelChoosesTheWebScene(string os, string scene)
     {
         Environment.SetEnvironmentVariable("DEVICE_OS", os);
-        PlayerPrefs.FilePath = "/nonexistent/prefs";
         GameInfo.LoadData();
         Assert.Equal(scene, GameInfo.Webview);
-        Environment.SetEnvironmentVariable("DEVICE_OS", null);
     }
 }
