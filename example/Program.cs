@@ -30,7 +30,9 @@ public static class Scenes
     /// <summary>Plays frames until the game waits for the player again.</summary>
     public static void Settle()
     {
-        for (var i = 0; i == 0 || i < 100000 && !(Engine.Idle && ColumnManager.CanSpin); i++) Engine.Step(Frame);
+        var frames = 0;
+        do Engine.Step(Frame);
+        while (!(Engine.Idle && ColumnManager.CanSpin) && ++frames < 100000);
     }
 
     /// <summary>One touch of the player's; returns why nothing happened, or null.</summary>

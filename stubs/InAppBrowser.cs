@@ -11,8 +11,6 @@ public static class InAppBrowser
         public string pageTitle;
     }
 
-    public static void OpenURL(string URL) => OpenURL(URL, new DisplayOptions());
-
     public static void OpenURL(string URL, DisplayOptions displayOptions)
     {
         Debug.Log("browser opens " + URL + " titled \"" + (displayOptions.displayURLAsPageTitle ? URL : displayOptions.pageTitle) + "\""

@@ -29,9 +29,10 @@ public class UniWebView : MonoBehaviour
 
     void Loaded()
     {
-        Debug.Log("web view " + (IsWebUrl(url) ? "loaded " : "failed to load ") + url + " with cookies: "
+        var loaded = IsWebUrl(url);
+        Debug.Log("web view " + (loaded ? "loaded " : "failed to load ") + url + " with cookies: "
             + string.Join("; ", Jar(url).Select(c => c.Key + "=" + c.Value)));
-        if (IsWebUrl(url)) OnPageFinished?.Invoke(this, 200, url);
+        if (loaded) OnPageFinished?.Invoke(this, 200, url);
         else OnPageErrorReceived?.Invoke(this, -1, "cannot load " + url);
     }
 
