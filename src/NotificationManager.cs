@@ -17,6 +17,8 @@ public class NotificationManager : MonoBehaviour
         // Daily reminder time comes from the inspector fields.
         notifPlugin.Call("SetNotifyTime", hours, minutes, seconds);
         notifPlugin.Call("SetNotifyAppearance", title, message);
+        // Releases the native reference once the reminder is handed over.
+        notifPlugin.Dispose();
     }
 
 }

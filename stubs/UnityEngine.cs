@@ -338,7 +338,7 @@ namespace UnityEngine
     }
 
     /// <summary>The Android plug-in's Java object: each call is printed with its arguments.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         readonly string className;
 
@@ -350,6 +350,8 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) =>
             Debug.Log(className + "." + methodName + "(" + string.Join(", ", args) + ")");
+
+        public void Dispose() => Debug.Log("release " + className);
     }
 }
 
