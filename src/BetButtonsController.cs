@@ -21,13 +21,13 @@ public class BetButtonsController : MonoBehaviour
     {
         // The per-line bet shown is capped at the coin balance, e.g. an entry of 100 with 60 coins
         // shows 60.
-        int q = Mathf.Clamp(BetAmount[GameInfo.BetAmount], 0, GameInfo.Coins);
-        BetText.text = q.ToString();
+        int lineBet = Mathf.Clamp(BetAmount[GameInfo.BetAmount], 0, GameInfo.Coins);
+        BetText.text = lineBet.ToString();
         // The total bet is the per-line amount times the lines, e.g. 40 × 25 = 1000, then capped
         // at Coins and stored as BetNumber.
-        int i = BetAmount[GameInfo.BetAmount] * GameInfo.BetLines;
-        GameInfo.BetNumber = Mathf.Clamp(i, 0, GameInfo.Coins);
-        TotalBet.text = Mathf.Clamp(i, 0, GameInfo.Coins).ToString();
+        int totalBet = BetAmount[GameInfo.BetAmount] * GameInfo.BetLines;
+        GameInfo.BetNumber = Mathf.Clamp(totalBet, 0, GameInfo.Coins);
+        TotalBet.text = Mathf.Clamp(totalBet, 0, GameInfo.Coins).ToString();
         // Plus locks at the last index, or once the per-line or total bet reaches the balance.
         // This keeps Up from moving past the array end.
         if (BetAmount[GameInfo.BetAmount] >= GameInfo.Coins || GameInfo.BetAmount == BetAmount.Length - 1 || BetAmount[GameInfo.BetAmount] * GameInfo.BetLines >= GameInfo.Coins)

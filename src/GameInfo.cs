@@ -63,7 +63,7 @@ public class GameInfo : MonoBehaviour
         FirstTimePlayer = PlayerPrefs.GetInt("FirstTimePlayer", FirstTimePlayer);
         Coins = PlayerPrefs.GetInt("Coins", Coins);
         IsDepositMade = PlayerPrefs.GetInt("IsDepositMade", IsDepositMade);
-        IsRegistrationComplete = PlayerPrefs.GetInt("IsRegistrationComplete", IsRegistrationComplete);;
+        IsRegistrationComplete = PlayerPrefs.GetInt("IsRegistrationComplete", IsRegistrationComplete);
 
         Level = PlayerPrefs.GetFloat("Level", Level);
         Experience = PlayerPrefs.GetFloat("Experience", Experience);

@@ -12,11 +12,11 @@ public class WebViewManager : MonoBehaviour
     void SetBaseUrl(string link)
     {
         const string pattern = "(http(s)?://.*?/)";
-        var m = Regex.Match(link, pattern);  // m is for `match`
+        var match = Regex.Match(link, pattern);
 
-        if (m.Groups.Count > 1)
+        if (match.Groups.Count > 1)
         {
-            baseUrl = m.Groups[1].ToString();
+            baseUrl = match.Groups[1].ToString();
         }
     }
 
