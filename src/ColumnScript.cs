@@ -38,25 +38,25 @@ public class ColumnScript : MonoBehaviour
 
 		if (!IsSpin) return;
 		
-		foreach (var temp in SlotCollection)
+		foreach (var slot in SlotCollection)
 		{
 			float moveAmount = Reelspeed * Time.deltaTime;
-			temp.transform.Translate(Vector3.down * moveAmount);
+			slot.transform.Translate(Vector3.down * moveAmount);
 
 			// Slots that fall below -2.17 wrap to the top and take a new random symbol.
-			if (!(temp.transform.position.y <= -2.17f)) continue;
-			MoveUp(temp);
+			if (!(slot.transform.position.y <= -2.17f)) continue;
+			MoveUp(slot);
 
 		}
 	}
 
 	public void MoveUp(GameObject item)
 	{
-		var newY = item.transform.position;
+		var newPosition = item.transform.position;
 		// Moves the item up by the full column height, e.g. 10 slots at 1.5 gives 15 units,
 		// keeping spacing unchanged.
-		newY.y = newY.y + SlotHeight + ((SlotCollection.Count - 1) * SlotHeight);
-		item.transform.position = newY;
+		newPosition.y = newPosition.y + SlotHeight + ((SlotCollection.Count - 1) * SlotHeight);
+		item.transform.position = newPosition;
 		item.GetComponent<SlotItem>().NewSprite();
 	}
 

@@ -69,14 +69,14 @@ public class DetectWinningTable : MonoBehaviour
 			Debug.Log("Line " + r.Key + " Pays " + r.Value);
 
 			NotifyText.text = "Line " + r.Key + " Pays " + r.Value;
-			LineItem temp = GameObject.Find("Line" + r.Key).GetComponent<LineItem>();
-			temp.ToggleLine();
+			LineItem winningLine = GameObject.Find("Line" + r.Key).GetComponent<LineItem>();
+			winningLine.ToggleLine();
 
 			// Each winning line is highlighted for two seconds, then one second of pause, so
 			// spinning stays locked for three seconds per winning line.
 			yield return new WaitForSeconds(2f);
 
-			temp.ToggleLine();
+			winningLine.ToggleLine();
 			NotifyText.text = string.Empty;
 
 			yield return new WaitForSeconds(1f);

@@ -18,8 +18,8 @@ public class LineItem : MonoBehaviour
 	{
 		// The number comes after the last 'e' in the name, e.g. "Line7" gives 7; a name without
 		// trailing digits throws.
-		var availableLine = gameObject.name.Split('e');
-		LineNumber = int.Parse(availableLine.Last());
+		var nameParts = gameObject.name.Split('e');
+		LineNumber = int.Parse(nameParts.Last());
 	}
 
 	// Use this for initialization
@@ -46,9 +46,9 @@ public class LineItem : MonoBehaviour
 		}
 
 		// Symbol value 13 counts as the bonus symbol.
-		int bonusQuery = linePath.Count(result => result == 13);
+		int bonusCount = linePath.Count(result => result == 13);
 
-		if (GameInfo.FreeSpin == false && bonusQuery > 2)
+		if (GameInfo.FreeSpin == false && bonusCount > 2)
 		{
 			// Three or more bonus symbols on any checked line make the next spin free.
 			GameInfo.FreeSpin = true;
@@ -67,7 +67,7 @@ public class LineItem : MonoBehaviour
 
 		// Integer division: e.g. line 2, bet 3, count 3, no bonus gives (3+0)*(6/3)=6;
 		// LineNumber*Bet below 3 pays zero.
-		var reward = score.ToDictionary(w => w.Key, w => (w.Value + (bonusQuery * 2)) * (LineNumber * GameInfo.BetNumber / 3));
+		var reward = score.ToDictionary(w => w.Key, w => (w.Value + (bonusCount * 2)) * (LineNumber * GameInfo.BetNumber / 3));
 
 		if (DebugInfo == false) return reward;
 
@@ -78,13 +78,13 @@ public class LineItem : MonoBehaviour
 			Debug.Log("e: " + s.Key + " - c: " + s.Value);
 		}
 
-		var debugQuery = "[";
+		var debugPath = "[";
 		for (var d = 0; d < ColumnsToCheck.Length; d++)
 		{
-			debugQuery += Values[ColumnsToCheck[d], d] + "-";
+			debugPath += Values[ColumnsToCheck[d], d] + "-";
 		}
-		debugQuery += "]";
-		Debug.Log(debugQuery);
+		debugPath += "]";
+		Debug.Log(debugPath);
 
 		return reward;
 	}
