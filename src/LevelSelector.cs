@@ -102,7 +102,7 @@ public class LevelSelector : MonoBehaviour {
     {
       
         // Spawns the theme prefab at the world origin with no rotation.
-        LevelTheme = (GameObject)Instantiate(LevelCollection[i], new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
+        LevelTheme = Instantiate(LevelCollection[i], new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
         
     }
 }

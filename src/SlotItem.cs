@@ -23,9 +23,9 @@ public class SlotItem : MonoBehaviour
 
 	internal void NewSprite()
 	{
-		// Value is uniform over all sprites; index 13 and above is typed as SlotType 1.
+		// Value is uniform over all sprites; index 13 and above is typed as Bonus.
 		Value = Random.Range(0, SpriteArray.Length);
-		Type = (SlotType)(Value < 13 ? 0 : 1);
+		Type = Value < 13 ? SlotType.Regular : SlotType.Bonus;
 
 		GetComponent<SpriteRenderer>().sprite = SpriteArray[Value];
 	}
